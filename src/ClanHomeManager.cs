@@ -1,20 +1,13 @@
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using UnityEngine;
-using UnityEngine.Networking;
 using UnityEngine.UI;
 using System;
-using GEvent;
-using SGame;
-using SUIFW.HomeRoom;
 using ABIPlugins;
 using Facebook.Unity;
-using Stores;
 using Firebase.Analytics;
-using Facebook.Unity.Example;
 using UnityEngine.Events;
 using Localization;
-using DG.Tweening;
 
 public class ClanHomeManager : Singleton<ClanHomeManager>
 {
@@ -146,7 +139,7 @@ public class ClanHomeManager : Singleton<ClanHomeManager>
                 }
                 else
                 {
-                    SoundManager.instance.PlayMusic(GAMESTATE.MUSIC_MENU2, true);
+                    SoundManager.Instance.PlayMusic(GAMESTATE.MUSIC_MENU2, true);
                     WaitScene.Instance.LoadScene("Home");
                 }
             }
@@ -156,7 +149,7 @@ public class ClanHomeManager : Singleton<ClanHomeManager>
     private void Start()
     {
         Init();
-        SoundManager.instance.PlayMusic(GAMESTATE.MUSIC_CLAN, true);
+        SoundManager.Instance.PlayMusic(GAMESTATE.MUSIC_CLAN, true);
         if (PlayerPrefs.GetInt(GAMESTATE.FIRST_PLAY_CLAN, 0) == 0)
         {
             PlayerPrefs.SetInt(GAMESTATE.FIRST_PLAY_CLAN, 1);
@@ -182,7 +175,7 @@ public class ClanHomeManager : Singleton<ClanHomeManager>
         btnShowListSentAskJoinClan.onClick.AddListener(ListSentJoinClan);
         btnSearch.onClick.AddListener(Search);
 
-        SyvabexRequestBehaviour.mCheckDonateClan.Request(RequestCheckDonateClan, RequestCheckDonateClan);
+        DungRequestBehaviour.mCheckDonateClan.Request(RequestCheckDonateClan, RequestCheckDonateClan);
         CheckClaimAccum();
         Setimagewithid(GAMESTATE.user_id);
         // Both branches call ButtonMyClan, so the clan id does not change which tab opens first.
@@ -270,7 +263,7 @@ public class ClanHomeManager : Singleton<ClanHomeManager>
             // in GetRewardClan: 0 opens the clan point reward popup, 1 signs in for 100 points, 2
             // reads the monthly reward history. Any other value leaves the button as it was, and
             // checkReward then falls through every branch.
-            SyvabexRequestBehaviour.mCheckAttend.Request((int callback) =>
+            DungRequestBehaviour.mCheckAttend.Request((int callback) =>
             {
                 Debug.Log("Reward Clan" + callback);
                 checkReward = callback;
@@ -490,7 +483,7 @@ public class ClanHomeManager : Singleton<ClanHomeManager>
         else
         {
             ABIPlugins.SingletonPopup<UIWating>.Instance.Show();
-            SyvabexRequestBehaviour.mSearchClan.Request(nameClan, RequestCreatClan, RequestCreatTopClan,
+            DungRequestBehaviour.mSearchClan.Request(nameClan, RequestCreatClan, RequestCreatTopClan,
                 RequestSearchClan);
         }
     }
@@ -504,7 +497,7 @@ public class ClanHomeManager : Singleton<ClanHomeManager>
         if (listTopClan.Count == 0)
         {
             ABIPlugins.SingletonPopup<UIWating>.Instance.Show();
-            SyvabexRequestBehaviour.mReadTopClan.Request(RequestCreatClan, RequestCreatTopClan, RequestGetTopClan);
+            DungRequestBehaviour.mReadTopClan.Request(RequestCreatClan, RequestCreatTopClan, RequestGetTopClan);
         }
         else
         {
@@ -521,7 +514,7 @@ public class ClanHomeManager : Singleton<ClanHomeManager>
         clanInfo.reqLevel = levelRequire;
         clanInfo.joinFee = feeJoin;
         clanInfo.avatar = avatar;
-        SyvabexRequestBehaviour.mEditClan.Request(clanInfo, RequestCreatClanNew, RequestCreatClanNew);
+        DungRequestBehaviour.mEditClan.Request(clanInfo, RequestCreatClanNew, RequestCreatClanNew);
     }
 
     public void CreatClan(string name, string descripstion, int levelRequire, int feeJoin, int avatar)
@@ -533,7 +526,7 @@ public class ClanHomeManager : Singleton<ClanHomeManager>
         clanInfo.reqLevel = levelRequire;
         clanInfo.joinFee = feeJoin;
         clanInfo.avatar = avatar;
-        SyvabexRequestBehaviour.mCreatClan.Request(clanInfo, RequestCreatClanNew, RequestCreatClanNew);
+        DungRequestBehaviour.mCreatClan.Request(clanInfo, RequestCreatClanNew, RequestCreatClanNew);
     }
 
     public void FetchRamdomClan()
@@ -544,7 +537,7 @@ public class ClanHomeManager : Singleton<ClanHomeManager>
         // and level are read from PlayerPrefs with a default of 0 when the keys are missing.
         if (listClanFethRandom.Count == 0)
         {
-            SyvabexRequestBehaviour.mFetchRandomClan.Request(gold, level, RequestCreatClan, RequestCreatClan,
+            DungRequestBehaviour.mFetchRandomClan.Request(gold, level, RequestCreatClan, RequestCreatClan,
                 RequesFethRandomClan);
         }
         else
@@ -571,7 +564,7 @@ public class ClanHomeManager : Singleton<ClanHomeManager>
             }
 
             ABIPlugins.SingletonPopup<UIWating>.Instance.Show();
-            SyvabexRequestBehaviour.mAskJoinCLan.Request(feeJoin, clanId, RequestJoindClan, RequestJoindClan);
+            DungRequestBehaviour.mAskJoinCLan.Request(feeJoin, clanId, RequestJoindClan, RequestJoindClan);
         }
         else
         {
@@ -590,7 +583,7 @@ public class ClanHomeManager : Singleton<ClanHomeManager>
     public void DonateClan(int gold)
     {
         ABIPlugins.SingletonPopup<UIWating>.Instance.Show();
-        SyvabexRequestBehaviour.mDonateClan.Request(gold, RequestDonate, RequestDonate);
+        DungRequestBehaviour.mDonateClan.Request(gold, RequestDonate, RequestDonate);
     }
 
     #endregion
@@ -628,13 +621,13 @@ public class ClanHomeManager : Singleton<ClanHomeManager>
     public void SureDeleteClan()
     {
         ABIPlugins.SingletonPopup<UIWating>.Instance.Show();
-        SyvabexRequestBehaviour.mDeleteClan.Request(RequestLeaveClan, RequestLeaveClan);
+        DungRequestBehaviour.mDeleteClan.Request(RequestLeaveClan, RequestLeaveClan);
     }
 
     public void SureLeaveClan()
     {
         ABIPlugins.SingletonPopup<UIWating>.Instance.Show();
-        SyvabexRequestBehaviour.mLeaveClan.Request(RequestLeaveClan, RequestLeaveClan);
+        DungRequestBehaviour.mLeaveClan.Request(RequestLeaveClan, RequestLeaveClan);
     }
 
     #endregion
@@ -643,7 +636,7 @@ public class ClanHomeManager : Singleton<ClanHomeManager>
 
     public void Commission(string idUserCommission)
     {
-        SyvabexRequestBehaviour.mRelinquishLeader.Request(idUserCommission, RequestCommission, RequestCreatClan);
+        DungRequestBehaviour.mRelinquishLeader.Request(idUserCommission, RequestCommission, RequestCreatClan);
     }
 
     #endregion
@@ -663,7 +656,7 @@ public class ClanHomeManager : Singleton<ClanHomeManager>
         else if (checkReward == 1)
         {
             ABIPlugins.SingletonPopup<UIWating>.Instance.Show();
-            SyvabexRequestBehaviour.mAttendClan.Request((bool callback) =>
+            DungRequestBehaviour.mAttendClan.Request((bool callback) =>
             {
                 if (callback)
                 {
@@ -688,7 +681,7 @@ public class ClanHomeManager : Singleton<ClanHomeManager>
             ABIPlugins.SingletonPopup<UIWating>.Instance.Show();
             // Goes on to RequestGetRewardHistory, which shows the reward only when the newest
             // history entry falls in the current month.
-            SyvabexRequestBehaviour.mReadHistoryTopMember.Request(RequestCreatClan, RequestGetRewardClan,
+            DungRequestBehaviour.mReadHistoryTopMember.Request(RequestCreatClan, RequestGetRewardClan,
                 RequestGetRewardHistory);
         }
     }
@@ -701,7 +694,7 @@ public class ClanHomeManager : Singleton<ClanHomeManager>
     {
         Singleton<SoundManager>.Instance.PlaySoundUI(GAMESTATE.SOUND_CLICK);
         ABIPlugins.SingletonPopup<UIWating>.Instance.Show();
-        SyvabexRequestBehaviour.mReadTopMember.Request(RequestCreatClan, RequestTopMember, RequestTopMember);
+        DungRequestBehaviour.mReadTopMember.Request(RequestCreatClan, RequestTopMember, RequestTopMember);
     }
 
     #endregion
@@ -712,12 +705,12 @@ public class ClanHomeManager : Singleton<ClanHomeManager>
     {
         Singleton<SoundManager>.Instance.PlaySoundUI(GAMESTATE.SOUND_CLICK);
         ABIPlugins.SingletonPopup<UIWating>.Instance.Show();
-        SyvabexRequestBehaviour.mFetchJoinClan.Request(RequestCreatClan, RequestListAskJoinClan, RequestFethJoinClan);
+        DungRequestBehaviour.mFetchJoinClan.Request(RequestCreatClan, RequestListAskJoinClan, RequestFethJoinClan);
     }
 
     public void ApproveJoinClan(string reqId, bool decide)
     {
-        SyvabexRequestBehaviour.mApproveJoinClan.Request(reqId, decide, RequestCreatClan, RequestCreatClan);
+        DungRequestBehaviour.mApproveJoinClan.Request(reqId, decide, RequestCreatClan, RequestCreatClan);
     }
 
     #endregion
@@ -726,12 +719,12 @@ public class ClanHomeManager : Singleton<ClanHomeManager>
 
     public void CheckClaimAccum()
     {
-        SyvabexRequestBehaviour.mCheckClaimAccum.Request(CheckClaimAccum);
+        DungRequestBehaviour.mCheckClaimAccum.Request(CheckClaimAccum);
     }
 
     public void ReloadScene()
     {
-        Singleton<SyvabexRequestBehaviour>.Instance.InitClan();
+        Singleton<DungRequestBehaviour>.Instance.InitClan();
     }
 
     #endregion
@@ -740,7 +733,7 @@ public class ClanHomeManager : Singleton<ClanHomeManager>
     {
         Singleton<SoundManager>.Instance.PlaySoundUI(GAMESTATE.SOUND_CLICK);
         ABIPlugins.SingletonPopup<UIWating>.Instance.Show();
-        SyvabexRequestBehaviour.mFethSentJoinClan.Request(RequestListSentJoinClan, RequestListSentJoinClan,
+        DungRequestBehaviour.mFethSentJoinClan.Request(RequestListSentJoinClan, RequestListSentJoinClan,
             RequestListSentJoinClan);
     }
 
@@ -890,7 +883,7 @@ public class ClanHomeManager : Singleton<ClanHomeManager>
     {
         if (result)
         {
-            Singleton<SyvabexRequestBehaviour>.Instance.InitClan();
+            Singleton<DungRequestBehaviour>.Instance.InitClan();
         }
     }
 
@@ -924,7 +917,7 @@ public class ClanHomeManager : Singleton<ClanHomeManager>
             GAMESTATE.memberInfo.point = GAMESTATE.memberInfo.point + 100;
             Debug.Log(GAMESTATE.clanInfo.clanPoint);
             UpdateClanPoint();
-            SyvabexRequestBehaviour.mCheckDonateClan.Request(RequestCheckDonateClan, RequestCreatClan);
+            DungRequestBehaviour.mCheckDonateClan.Request(RequestCheckDonateClan, RequestCreatClan);
         }
     }
 
@@ -1001,7 +994,7 @@ public class ClanHomeManager : Singleton<ClanHomeManager>
             // Only the month number is compared, not the year, and only result[0] is checked, so
             // the newest entry is expected to come first.
             if (ItemManager.ConvertTimestampToUTCtime(result[0].time).Month ==
-                TimeFromToGoogle.Instance.TimeGoogle().Month)
+                TimeFromToGoogle.Instance.Now().Month)
             {
                 ABIPlugins.SingletonPopup<UIWating>.Instance.Hide();
                 popupReward.gameObject.SetActive(true);

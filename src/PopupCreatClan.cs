@@ -1,5 +1,4 @@
 using ABIPlugins;
-using Assets.Scripts.MiniGame.FirebaseRemoteConfig;
 using Localization;
 using Newtonsoft.Json;
 using System;

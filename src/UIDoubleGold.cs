@@ -32,7 +32,7 @@ public class UIDoubleGold : MonoBehaviour {
     {
         // The cooldown length comes from the ads config and is read before the tutorial check, so
         // SetTime uses it even when this method returns early.
-        secondReset = TordeFen.Singleton<TordeFen.CrossAdsManager>.Instance.Config.timeDelayVideoDoubleGold;
+        secondReset = ABIPlugins.CrossAdsManager.Instance.Config.timeDelayVideoDoubleGold;
         if (TSingleton<GameContext>.Instance.isTutorial) {
             return;
         }
@@ -224,7 +224,7 @@ public class UIDoubleGold : MonoBehaviour {
         Singleton<GoldDoubleView>.Instance.RunDouble();
         Dictionary<string, object> parameters = new Dictionary<string, object>();
         parameters["fb_content_id"] = "x2 Coin";
-        SingletonGame<FBManager>.Instance.PutEventFB("TimesShowVideo", GameManager.goldMake, parameters);
+        Singleton<FBManager>.Instance.PutEventFB("TimesShowVideo", GameManager.goldMake, parameters);
         SetTime();
     }
     /// <summary>

@@ -1,0 +1,6 @@
+public enum ClanJoinReqStatus
+{
+    New,
+    Accepted,
+    Rejected
+}
