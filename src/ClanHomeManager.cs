@@ -991,10 +991,10 @@ public class ClanHomeManager : Singleton<ClanHomeManager>
     {
         if (result.Count > 0)
         {
-            // Only the month number is compared, not the year, and only result[0] is checked, so
-            // the newest entry is expected to come first.
-            if (ItemManager.ConvertTimestampToUTCtime(result[0].time).Month ==
-                TimeFromToGoogle.Instance.Now().Month)
+            // The month and its year are compared, and only result[0] is checked, so the newest
+            // entry is expected to come first.
+            if (ItemManager.ConvertTimestampToUTCtime(result[0].time).ToString("yyyy-MM") ==
+                TimeFromToGoogle.Instance.Now().ToString("yyyy-MM"))
             {
                 ABIPlugins.SingletonPopup<UIWating>.Instance.Hide();
                 popupReward.gameObject.SetActive(true);

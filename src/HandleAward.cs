@@ -20,8 +20,7 @@ public class HandleAward : Singleton<HandleAward> {
 	public static int ID_Set2;
 	public static int ID_Set3;
 	/// <summary>
-	/// Static and never cleared here, so entries from an earlier award stay in the list and are
-	/// shown again unless something else empties it.
+	/// Static; Handle empties it, so it holds only the entries of the award handled last.
 	/// </summary>
 	public	static List<Infor1> ID_Set1 = new List<Infor1>();
 	/// <summary>
@@ -41,6 +40,7 @@ public class HandleAward : Singleton<HandleAward> {
 		// Set1 must be parsed and recorded before Set2 and Set3; HandleSet1Final later reads this
 		// static field and fails if it was never assigned.
 		set1 = JsonUtility.FromJson<Set1>(_Award.Set1);
+		ID_Set1.Clear ();
 		Debug.Log("++===2"+ set1);
 		HandleSet1 (set1);
 		Set2 _set2 = JsonUtility.FromJson<Set2>(_Award.Set2);

@@ -68,10 +68,11 @@ public class PopupSentListAskJoinClan : PopupClan
 
         base.Show();
 
-        // The refund notice appears only when at least one request was not New and their fees add
-        // up to more than 0.
+        // The fees are refunded, with a notice, only when at least one request was not New and
+        // their fees add up to more than 0.
         if (cancleMoney > 0)
         {
+            Singleton<GoldInapp>.Instance.UpdateGold(cancleMoney, CollectGold.RefundJoinClan);
             SingletonPopup<DialogConfirm>.Instance.Show("Your Clan join fees of " + cancleMoney + " Gold are refunded!", null);
         }
     }

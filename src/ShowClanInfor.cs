@@ -44,9 +44,9 @@ public class ShowClanInfor : MonoBehaviour
         if(joinOrLeaveClan!=null)
         {
           
-            // The label reads "Leave" only for the player's own clan when the player is its
-            // leader; everyone else sees "Join".
-            if (GAMESTATE.memberInfo.clanId != 0 && clanid == GAMESTATE.memberInfo.clanId && GAMESTATE.idLeader == GAMESTATE.user_id)
+            // The label reads "Leave" on the player's own clan, as the button then leaves it;
+            // everyone else sees "Join".
+            if (GAMESTATE.memberInfo.clanId != 0 && clanid == GAMESTATE.memberInfo.clanId)
             {
                 joinOrLeaveClan.text = "Leave";
             }
@@ -63,8 +63,7 @@ public class ShowClanInfor : MonoBehaviour
     }
 
     /// <summary>
-    /// The action checks only clan membership, not leadership, so it can leave even where the label
-    /// said "Join".
+    /// The action checks only clan membership, as the label does.
     /// </summary>
     public void JoinOrLeaveClan()
     {

@@ -1,0 +1,6 @@
+/// <summary>What a PvP stake is paid in.</summary>
+public enum BetType
+{
+    Gold,
+    Crystal
+}

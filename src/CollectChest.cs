@@ -1,0 +1,6 @@
+/// <summary>Where a chest comes from.</summary>
+public enum CollectChest
+{
+    ClanReward,
+    Boss
+}

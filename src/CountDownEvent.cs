@@ -1,0 +1,2 @@
+/// <summary>Called by CountDownNumber with the current count.</summary>
+public delegate void CountDownEvent(int count);

@@ -1,0 +1,6 @@
+/// <summary>What crystals are spent on.</summary>
+public enum SpendCrystal
+{
+    DonateClan,
+    CreateClan
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// The kind of a boss's reward.
+/// </summary>
+public enum TypeRewardBoss
+{
+    GOLD,
+    NORMAL,
+    CRYSTAL,
+    EPIC
+}
