@@ -171,7 +171,11 @@ public static class Scenes
     {
         var b = Resources.Load<UIRewardBoss>("UIRewardBoss");
         b.btnClaimReward.onClick.AddListener(b.ClickClaimReward);
-        Add<UIRewardAll>(b, false);
+        Move(b.chestNormal, b.txtNormal);
+        Move(b.chestEpic, b.txtEpic);
+        Move(b.gold, b.txtGold);
+        Move(b.crystal, b.txtCrystal);
+        Add<UIRewardAll>(b, true);
         var boss = Add<OnlyBossTypeManager>(b, true);
         boss.uiRewardBoss.gameObject.SetActive(false);
         boss.uiRewardBoss = b;
@@ -181,8 +185,11 @@ public static class Scenes
     private static MonoBehaviour DoubleGold()
     {
         var d = Resources.Load<UIDoubleGold>("UIDoubleGold");
-        Add<UIRewardAll>(d, false);
+        Add<UIRewardAll>(d, true);
         Add<GoldDoubleView>(d, true);
+        Move(d.objCrystal, d.txtBonusCrystal);
+        Move(d.btnBonus, d.txtBonusGold, d.objCrystal.transform);
+        Move(d.btnDouble, d.txtDoubleGold);
         Inactive(d.btnDouble, d.btnBonus);
         return d;
     }

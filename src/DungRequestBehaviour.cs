@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using AbiClientLib.Message.Impl;
 using Clan;
-using UnityEngine;
 
 /// <summary>
 /// The game's requests to its servers. Each clan request asks the clan server for the player
@@ -130,6 +129,16 @@ public class DungRequestBehaviour : Singleton<DungRequestBehaviour>
         }
     }
 
+    private static void Answer<T>(Func<List<T>> read, Action<bool> success, Action<string> error, Action<List<T>> data)
+    {
+        Answer(() =>
+        {
+            List<T> list = read();
+            success(true);
+            data(list);
+        }, error);
+    }
+
     public class Read<T>
     {
         private readonly Func<List<T>> read;
@@ -137,12 +146,7 @@ public class DungRequestBehaviour : Singleton<DungRequestBehaviour>
 
         public void Request(Action<bool> success, Action<string> error, Action<List<T>> data)
         {
-            Answer(() =>
-            {
-                List<T> list = read();
-                success(true);
-                data(list);
-            }, error);
+            Answer(read, success, error, data);
         }
     }
 
@@ -177,7 +181,7 @@ public class DungRequestBehaviour : Singleton<DungRequestBehaviour>
     {
         public void Request(string name, Action<bool> success, Action<string> error, Action<List<ClanInfo>> data)
         {
-            new Read<ClanInfo>(() => ClanServer.Search(name)).Request(success, error, data);
+            Answer(() => ClanServer.Search(name), success, error, data);
         }
     }
 
@@ -185,7 +189,7 @@ public class DungRequestBehaviour : Singleton<DungRequestBehaviour>
     {
         public void Request(int gold, int level, Action<bool> success, Action<string> error, Action<List<ClanInfo>> data)
         {
-            new Read<ClanInfo>(() => ClanServer.RandomClans(GAMESTATE.user_id, gold, level)).Request(success, error, data);
+            Answer(() => ClanServer.RandomClans(GAMESTATE.user_id, gold, level), success, error, data);
         }
     }
 

@@ -92,13 +92,13 @@ public class PopupCreatClan : PopupClan
     }
 
     /// <summary>
-    /// Shows only the arrows that keep reqLevelValue inside reqLevel; with an empty list both
+    /// Shows only the arrows that keep reqLevelValue inside reqLevel; with fewer than two entries both
     /// arrows are hidden.
     /// </summary>
     private void CheckReqLevel()
     {
         int length = reqLevel.Count;
-        if (length < 1)
+        if (length <= 1)
         {
             btnTraiLevel.gameObject.SetActive(false);
             btnPhaiLevel.gameObject.SetActive(false);

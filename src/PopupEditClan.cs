@@ -99,12 +99,12 @@ public class PopupEditClan : PopupClan
 
     /// <summary>
     /// Keeps reqLevelValue inside reqLevel by showing only the valid arrows; both are hidden when
-    /// the list is empty.
+    /// the list has fewer than two entries.
     /// </summary>
     private void CheckReqLevel()
     {
         int length = reqLevel.Count;
-        if (length < 1)
+        if (length <= 1)
         {
             btnTraiLevel.gameObject.SetActive(false);
             btnPhaiLevel.gameObject.SetActive(false);

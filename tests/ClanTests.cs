@@ -14,6 +14,8 @@ public class ClanTests
     public ClanTests()
     {
         PlayerPrefs.DeleteAll();
+        // The first-time help, which blocks Back, has been seen.
+        PlayerPrefs.SetInt("FirstTimeOpenClan", 1);
         ClanHomeManager.popup.Clear();
         GAMESTATE.name = "Tester";
     }
@@ -58,19 +60,20 @@ public class ClanTests
     [Fact]
     public void C1_MyClanShowsTheClanOrTheFirstTimeHelp()
     {
-        ClanHomeManager c = Open("p1");
+        PlayerPrefs.DeleteAll();
+        ClanHomeManager c = Open(Fresh());
+        Assert.True(c.noClan.activeInHierarchy);
+        Assert.False(c.myClan.activeSelf);
+        Assert.True(c.uiNoClan.help.activeSelf);
+        Assert.False(Open(Fresh()).uiNoClan.help.activeSelf);
+
+        c = Open("p1");
         Assert.True(c.myClan.activeInHierarchy);
         Assert.False(c.noClan.activeSelf);
         Assert.Equal(new[] { "Star Hunters", "Aiden", "2", "3/50", "10", "10,000", "12,000", "800", "600/600", "0/4400" },
             new[] { c.clanName.text, c.leaderName.text, c.clanRank.text, c.memberInfor.text, c.levelRequireInfor.text, c.feeJoinInfor.text, c.myClanPoint.text, c.myClanGold.text, c.dailyQuestCP.text, c.weeklyQuestCP.text });
         Assert.Same(c.listAvatarClan[3], c.avatarClanInfor.sprite);
         Assert.True(c.btnShowListAskJoinClan.gameObject.activeSelf);
-
-        c = Open(Fresh());
-        Assert.True(c.noClan.activeInHierarchy);
-        Assert.False(c.myClan.activeSelf);
-        Assert.True(c.uiNoClan.help.activeSelf);
-        Assert.False(Open(Fresh()).uiNoClan.help.activeSelf);
     }
 
     [Fact]
@@ -153,6 +156,7 @@ public class ClanTests
 
         // The name is taken: refused, nothing paid.
         PlayerPrefs.SetInt("Gold", 60000);
+        PlayerPrefs.SetInt("Crystal", 5);
         c = Open(Fresh());
         c.ShowCreatClan();
         Engine.Frame();
@@ -206,7 +210,8 @@ public class ClanTests
 
         p.clanName.text = Fresh();
         Tap(p.btnCreat);
-        Assert.Same(c.listAvatarClan[5], Reopen().avatarClanInfor.sprite);
+        c = Reopen();
+        Assert.Same(c.listAvatarClan[5], c.avatarClanInfor.sprite);
     }
 
     [Fact]
@@ -453,6 +458,7 @@ public class ClanTests
     [Fact]
     public void C18_HelpNoticeAndBackThroughThePopupStack()
     {
+        PlayerPrefs.DeleteAll();
         ClanHomeManager c = Open(Fresh());
         Tap(c.btnDetailClanGold);
         Tap(c.btnDetailClanPoint);
@@ -517,6 +523,17 @@ public class ClanTests
         Tap(d.leftBtnCrystal);
         Assert.Equal(new[] { "100,000", "0", "10" }, new[] { d.valueDonateGold.text, d.valueDonateCrystal.text, d.valueClanGold.text });
         Assert.Equal(new[] { true, false, false, true }, new[] { d.leftBtnGold, d.rightBtnGold, d.leftBtnCrystal, d.rightBtnCrystal }.Select(b => b.gameObject.activeSelf));
+    }
+
+    [Fact]
+    public void OneLevelStepShowsNoLevelArrow()
+    {
+        PlayerPrefs.SetInt("Level", 10);
+        ClanHomeManager c = Open(Fresh());
+        c.ShowCreatClan();
+        Engine.Frame();
+        Assert.False(c.popupCreatClan.btnPhaiLevel.gameObject.activeSelf);
+        Assert.False(c.popupCreatClan.btnTraiLevel.gameObject.activeSelf);
     }
 
     [Fact]

@@ -1,7 +1,8 @@
 // Stand-in for the Unity player loop. Engine.Frame is the one call that exists only in this stand-in: the
 // start (example/) and the tests run it where Unity would run a frame. Life cycle as in Unity: Awake (first
 // time) and OnEnable when a behaviour becomes active in the hierarchy, OnDisable when it stops, Start once at
-// the next frame, then Update every frame. Lifecycle methods are found by name, private ones included.
+// the next frame, then Update every frame. Lifecycle methods are found by name, private ones included; an
+// exception in one is logged, as Unity does.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -109,7 +110,8 @@ namespace UnityEngine
                 }
                 catch (TargetInvocationException e)
                 {
-                    System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                    // As in Unity, an exception in a message is logged and the frame goes on.
+                    Debug.LogError(e.InnerException.GetType().Name + ": " + e.InnerException.Message + " (" + t.Name + "." + message + ")");
                 }
                 return;
             }
