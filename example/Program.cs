@@ -37,6 +37,7 @@ public static class Program
             line = line.Trim();
             if (line.Length == 0 || line.StartsWith("#")) continue;
             Console.WriteLine("> " + line);
+            int scenes = SceneManager.loaded.Count;
             try
             {
                 Run(line);
@@ -49,13 +50,20 @@ public static class Program
                 if (Environment.GetEnvironmentVariable("EXAMPLE_TRACE") != null) Console.WriteLine(e.StackTrace);
             }
             FollowScene();
-            Print(false);
+            // A new scene is printed whole.
+            Print(scenes != SceneManager.loaded.Count);
         }
         return 0;
     }
 
     private static void Open(string name)
     {
+        // The gift screen shows the award that HandleAward handled; with none, its Start has nothing to show.
+        if (name == "ManagerGift" && HandleAward.set1 == null)
+        {
+            Console.WriteLine("(no award has been handled yet: set GAMESTATE.award, call HandleAward OK_Start, then load ManagerGift)");
+            return;
+        }
         screen = Scenes.Build(name);
         scenesSeen = SceneManager.loaded.Count;
     }
@@ -186,10 +194,10 @@ public static class Program
     {
         string[] segments = path.Split('.');
         object current = screen;
-        type = screen.GetType();
+        type = screen?.GetType();
         int i = 0;
         string head = segments[0].Split('[')[0];
-        if (head.Length > 0 && Member(type, head) == null)
+        if (head.Length > 0 && (screen == null || Member(type, head) == null))
         {
             type = FindType(head);
             current = Instance(type);

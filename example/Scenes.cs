@@ -107,6 +107,10 @@ public static class Scenes
             c.popupShop.items[i].price = i == 0 ? 50 : i == 1 ? 150 : i < 16 ? 300 : 200;
         }
 
+        // The donate popup's labels as the scene shows them before an arrow is tapped: 10,000 gold and 1 crystal.
+        c.popupDonate.valueDonateGold.text = "10,000";
+        c.popupDonate.valueDonateCrystal.text = "1";
+        c.popupDonate.valueClanGold.text = "3";
         c.popupNotification.btnYes.onClick.AddListener(c.popupNotification.ButtonYes);
         c.popupNotification.btnNo.onClick.AddListener(c.popupNotification.ButtonNo);
         Inactive(c.popupEditClan, c.popupTopClan, c.popupTopMember, c.popupNotification, c.PopupChooseAvatar,
