@@ -20,7 +20,7 @@ public static class Program
     private static MonoBehaviour screen;
     private static int scenesSeen;
     private static Dictionary<string, string> shown = new Dictionary<string, string>();
-    private static Dictionary<string, GameObject> shownObjects = new Dictionary<string, GameObject>();
+    private static HashSet<GameObject> wasActive = new HashSet<GameObject>(), known = new HashSet<GameObject>();
 
     public static int Main(string[] args)
     {
@@ -258,11 +258,12 @@ public static class Program
 
     private static string Show(object value)
     {
+        if (value is UnityEngine.Object o) return value.GetType().Name + " " + o.name;
         return value == null ? "null" : value is string || value.GetType().IsPrimitive ? value.ToString() : JsonConvert.SerializeObject(value);
     }
 
     // Every active text, by the path of its object in the scene.
-    private static Dictionary<string, string> Texts(Dictionary<string, GameObject> objects)
+    private static Dictionary<string, string> Texts()
     {
         var texts = new Dictionary<string, string>();
         foreach (var go in Engine.Objects.Where(o => o.activeInHierarchy))
@@ -273,7 +274,6 @@ public static class Program
             string key = path;
             for (int n = 2; texts.ContainsKey(key); n++) key = path + " #" + n;
             texts[key] = text.text;
-            objects[key] = go;
         }
         return texts;
     }
@@ -287,21 +287,25 @@ public static class Program
 
     private static void Print(bool all)
     {
-        var objects = new Dictionary<string, GameObject>();
-        var now = Texts(objects);
+        var now = Texts();
+        var objects = Engine.Objects.ToList();
+        var active = new HashSet<GameObject>(objects.Where(o => o.activeInHierarchy));
+        if (!all)
+        {
+            // An object shown or hidden is told once, by the highest object that changed.
+            foreach (var go in objects)
+            {
+                var parent = go.transform.parent?.gameObject;
+                bool was = wasActive.Contains(go), isNow = active.Contains(go);
+                if (was != isNow && known.Contains(go) && (parent == null || wasActive.Contains(parent) == active.Contains(parent)))
+                    Console.WriteLine("  " + PathOf(go) + (isNow ? ": (shown)" : ": (hidden)"));
+            }
+        }
         foreach (var pair in now)
             if (all || !shown.TryGetValue(pair.Key, out var was) || was != pair.Value)
                 Console.WriteLine("  " + pair.Key + ": " + pair.Value);
-        // A text that went away is told once, by the highest object that was hidden.
-        var hidden = new HashSet<string>();
-        foreach (var key in shown.Keys.Where(k => !now.ContainsKey(k)))
-        {
-            var go = shownObjects[key];
-            if (go == null) continue;
-            while (go.transform.parent != null && !go.transform.parent.gameObject.activeInHierarchy) go = go.transform.parent.gameObject;
-            if (!all && hidden.Add(PathOf(go))) Console.WriteLine("  " + PathOf(go) + ": (hidden)");
-        }
         shown = now;
-        shownObjects = objects;
+        wasActive = active;
+        known = new HashSet<GameObject>(objects);
     }
 }

@@ -76,7 +76,6 @@ namespace UnityEngine
     {
         private readonly Dictionary<string, int> integers = new Dictionary<string, int>();
         public void SetInteger(string name, int value) { integers[name] = value; }
-        public int GetInteger(string name) { return integers.TryGetValue(name, out int v) ? v : 0; }
     }
 
     public static class Debug
@@ -104,7 +103,7 @@ namespace UnityEngine
         public static float realtimeSinceStartup { get { return (float)clock.Elapsed.TotalSeconds; } }
     }
 
-    public enum KeyCode { None, Escape, Return, Space }
+    public enum KeyCode { None, Escape }
 
     public static class Input
     {
