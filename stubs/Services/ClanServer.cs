@@ -102,6 +102,8 @@ public static class ClanServer
         {
             p = players[userId] = new PlayerRecord { id = userId, name = name };
         }
+        // A player first met by a request that carries no name gets it from the next one that does.
+        if (p.name == "") p.name = name;
         return p;
     }
 
