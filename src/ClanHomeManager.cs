@@ -993,8 +993,9 @@ public class ClanHomeManager : Singleton<ClanHomeManager>
         {
             // The month and its year are compared, and only result[0] is checked, so the newest
             // entry is expected to come first.
-            if (ItemManager.ConvertTimestampToUTCtime(result[0].time).ToString("yyyy-MM") ==
-                TimeFromToGoogle.Instance.Now().ToString("yyyy-MM"))
+            if (ItemManager.ConvertTimestampToUTCtime(result[0].time).Month ==
+                TimeFromToGoogle.Instance.Now().Month &&
+                ItemManager.ConvertTimestampToUTCtime(result[0].time).Year == TimeFromToGoogle.Instance.Now().Year)
             {
                 ABIPlugins.SingletonPopup<UIWating>.Instance.Hide();
                 popupReward.gameObject.SetActive(true);
