@@ -41,7 +41,6 @@ public static class Program
             try
             {
                 Run(line);
-                if (scenesSeen < SceneManager.loaded.Count) Engine.Frame();
             }
             catch (Exception e)
             {
@@ -81,6 +80,7 @@ public static class Program
             Console.WriteLine("(the " + scene + " scene is not among these screens; `load <Screen>` opens one)");
     }
 
+    // Runs the command, then a frame.
     private static void Run(string line)
     {
         string[] words = line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
@@ -93,32 +93,26 @@ public static class Program
                     Console.WriteLine("(" + target + " cannot be tapped: " + (button == null ? "no button" : button.interactable ? "not shown" : "disabled") + ")");
                 else
                     button.onClick.Invoke();
-                Engine.Frame();
                 break;
             case "type":
                 var field = AsObject(Resolve(target)).GetComponent<InputField>();
                 field.text = rest;
                 field.onEndEdit.Invoke(rest);
-                Engine.Frame();
                 break;
             case "press":
                 foreach (var entry in AsObject(Resolve(target)).GetComponent<EventTrigger>().triggers.Where(e => e.eventID == EventTriggerType.PointerDown))
                     entry.callback.Invoke(new BaseEventData());
-                Engine.Frame();
                 break;
             case "key":
                 Engine.Frame((KeyCode)Enum.Parse(typeof(KeyCode), target, true));
-                break;
+                return;
             case "frame":
-                Engine.Frame();
                 break;
             case "call":
                 Call(target, rest);
-                Engine.Frame();
                 break;
             case "set":
                 Set(target, rest);
-                Engine.Frame();
                 break;
             case "pref":
                 PlayerPrefs.SetInt(target, int.Parse(rest, CultureInfo.InvariantCulture));
@@ -131,8 +125,9 @@ public static class Program
                 break;
             default:
                 Console.WriteLine("commands: click, type, press, key, frame, call, set, pref, load, show");
-                break;
+                return;
         }
+        Engine.Frame();
     }
 
     private static GameObject AsObject(object o)

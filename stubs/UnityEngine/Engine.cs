@@ -19,7 +19,7 @@ namespace UnityEngine
         public static IEnumerable<GameObject> Objects { get { return objects.ToList(); } }
 
         /// <summary>Runs one frame: a scene asked for is loaded, pending Starts run, then every Update; the keys
-        /// given are the ones released during this frame.</summary>
+        /// given are the ones released during this frame. A scene asked for during the frame loads at its end.</summary>
         public static void Frame(params KeyCode[] releasedKeys)
         {
             SceneManagement.SceneManager.LoadPending();
@@ -41,6 +41,8 @@ namespace UnityEngine
                 }
             }
             Input.released.Clear();
+            // A scene asked for during this frame is loaded at its end.
+            SceneManagement.SceneManager.LoadPending();
         }
 
         internal static void UnloadScene()
