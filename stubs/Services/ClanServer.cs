@@ -23,7 +23,7 @@ public static class ClanServer
         public int cp, pvpPoint;
         public int clanId, point, gold, claimed;
         public DateTime donated, signedIn;
-        public int[] left = { 600, 4400, 600, 1000, 4000 };
+        public int[] left = (int[])caps.Clone();
         public List<MemberRewardHistory> rewards = new List<MemberRewardHistory>();
         public bool rewardUnread;
     }
@@ -35,6 +35,8 @@ public static class ClanServer
         public ClanJoinReqStatus status;
     }
 
+    // The clan points a member may earn in each category: daily, weekly, tournament, PvP, world boss.
+    private static readonly int[] caps = { 600, 4400, 600, 1000, 4000 };
     // The clan points a member needs for milestones 1 to 10.
     private static readonly int[] milestones = { 1000, 2000, 5000, 10000, 20000, 30000, 40000, 50000, 70000, 90000 };
     private static readonly int[] milestoneGold = { 0, 0, 0, 0, 0, 50, 100, 200, 500, 1000 };
@@ -149,7 +151,7 @@ public static class ClanServer
     {
         p.clanId = clanId;
         p.point = p.gold = p.claimed = 0;
-        p.left = new[] { 600, 4400, 600, 1000, 4000 };
+        p.left = (int[])caps.Clone();
     }
 
     // The player, as the clan screen reads them: clanId 0 when not in a clan.
