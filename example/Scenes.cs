@@ -124,6 +124,9 @@ public static class Scenes
 
     private static MonoBehaviour EventScreen()
     {
+        // The screen that opens the event (Home, not among these screens) has sent the saved score and level
+        // first, as the event screen's Start does, so that it opens on the server's answer.
+        DungRequestBehaviour.mPushEvent.Requestt(PlayerPrefs.GetInt("coin" + GAMESTATE.nameEvent), PlayerPrefs.GetInt("Level" + GAMESTATE.nameEvent));
         var m = Resources.Load<Manager>("Manager");
         // One (level reward, wave reward) pair per event level.
         m.ListAward = Enumerable.Range(1, 20).Select(i => new Vector2(500 * i, 5 + i)).ToArray();
@@ -179,6 +182,9 @@ public static class Scenes
         Move(b.chestEpic, b.txtEpic);
         Move(b.gold, b.txtGold);
         Move(b.crystal, b.txtCrystal);
+        // The reward panel holds the reward icons and the claim button.
+        Move(b.objReward, b.chestNormal, b.chestEpic, b.gold, b.crystal);
+        Move(b.objReward, b.btnClaimReward);
         Add<UIRewardAll>(b, true);
         var boss = Add<OnlyBossTypeManager>(b, true);
         boss.uiRewardBoss.gameObject.SetActive(false);

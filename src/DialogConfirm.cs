@@ -3,7 +3,7 @@ using ABIPlugins;
 using UnityEngine.UI;
 
 /// <summary>
-/// A message with Yes and, when a no-action is given, No. Each button closes the dialog first and then
+/// A message with Yes and, when it asks a question (a Yes or a No action is given), No. Each button closes the dialog first and then
 /// runs its action.
 /// </summary>
 public class DialogConfirm : SingletonPopup<DialogConfirm>
@@ -29,7 +29,7 @@ public class DialogConfirm : SingletonPopup<DialogConfirm>
         noAction = no;
         txtTitle.text = title;
         txtMessage.text = message;
-        btnNo.gameObject.SetActive(no != null);
+        btnNo.gameObject.SetActive(yes != null || no != null);
         Show();
     }
 

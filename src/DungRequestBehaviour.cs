@@ -24,6 +24,7 @@ public class DungRequestBehaviour : Singleton<DungRequestBehaviour>
     public static Ask<ClanInfo> mEditClan = new Ask<ClanInfo>(info => Done(() => ClanServer.Edit(GAMESTATE.user_id, info)));
     public static Ask<ClanInfo> mCreatClan = new Ask<ClanInfo>(CreatClan);
     public static Ask<int> mDonateClan = new Ask<int>(DonateClan);
+    public static Ask<int> mBuyShopClan = new Ask<int>(price => Done(() => ClanServer.SpendGold(GAMESTATE.user_id, price)));
     public static Ask<int, int> mAskJoinCLan = new Ask<int, int>(AskJoinClan);
     public static Ask<string, bool> mApproveJoinClan = new Ask<string, bool>((reqId, accept) => Done(() => ClanServer.Approve(GAMESTATE.user_id, reqId, accept)));
     public static CancelSentJoin mCancelSentJoin = new CancelSentJoin();

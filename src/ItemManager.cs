@@ -14,11 +14,11 @@ public class ItemManager : Singleton<ItemManager>
         ADMOB
     }
 
-    public static int numPower;
-    public static int numSuper;
-    public static int numLife;
-    public static int numBoom;
-    public static int numShield;
+    public static int numPower = PlayerPrefs.GetInt("NumPower");
+    public static int numSuper = PlayerPrefs.GetInt("NumSuper");
+    public static int numLife = PlayerPrefs.GetInt("NumLife");
+    public static int numBoom = PlayerPrefs.GetInt("NumBoom");
+    public static int numShield = PlayerPrefs.GetInt("NumShield");
 
     public static int combatPower;
     public static bool isPvpFullSkill;

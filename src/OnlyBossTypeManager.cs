@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The boss list: viewing a boss shows its reward on uiRewardBoss, with the stars saved for it in
+/// The boss list: viewing a boss shows its reward panel on uiRewardBoss, with the stars saved for it in
 /// "StarBoss" + view.
 /// </summary>
 public class OnlyBossTypeManager : MonoBehaviour {
@@ -26,6 +26,7 @@ public class OnlyBossTypeManager : MonoBehaviour {
         else if (view > 17 && view < 30) {
             key = view - 1;
         }
+        uiRewardBoss.objReward.SetActive(true);
         uiRewardBoss.CheckRewardBoss(key, PlayerPrefs.GetInt("StarBoss" + view));
     }
 }

@@ -37,22 +37,24 @@ public class PopupShop : PopupClan
         {
             return;
         }
-        GAMESTATE.memberInfo.gold -= price;
-        ClanServer.SpendGold(GAMESTATE.user_id, price);
-        if (idpack == 1)
+        DungRequestBehaviour.mBuyShopClan.Request(price, success =>
         {
-            Singleton<ItemManager>.Instance.AddNormalChest(1);
-        }
-        else if (idpack == 2)
-        {
-            Singleton<ItemManager>.Instance.AddEpicChest(1);
-        }
-        else
-        {
-            PlayerPrefs.SetInt(owned[idpack - 3], 1);
-        }
-        ClanHomeManager.Instance.myClanGold.text = GAMESTATE.memberInfo.gold.ToString("N0");
-        Refresh();
+            GAMESTATE.memberInfo.gold -= price;
+            if (idpack == 1)
+            {
+                Singleton<ItemManager>.Instance.AddNormalChest(1);
+            }
+            else if (idpack == 2)
+            {
+                Singleton<ItemManager>.Instance.AddEpicChest(1);
+            }
+            else
+            {
+                PlayerPrefs.SetInt(owned[idpack - 3], 1);
+            }
+            ClanHomeManager.Instance.myClanGold.text = GAMESTATE.memberInfo.gold.ToString("N0");
+            Refresh();
+        }, error => ABIPlugins.SingletonPopup<DialogConfirm>.Instance.Show(error));
     }
 
     private void Refresh()

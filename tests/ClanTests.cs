@@ -353,6 +353,27 @@ public class ClanTests
     }
 
     [Fact]
+    public void RequestsThatAJoinOrADeletedClanMadeMootAreRefundedOnce()
+    {
+        string me = Fresh(), joined = Fresh(), deleted = Fresh();
+        ClanInfo other = NewClan(Fresh(), 10000), mine = NewClan(joined, 20000), gone = NewClan(deleted, 5000);
+        PlayerPrefs.SetInt("Gold", 35000);
+        ClanHomeManager c = Open(me);
+        c.JoinClan(10000, other.clanId);
+        c.JoinClan(20000, mine.clanId);
+        c.JoinClan(5000, gone.clanId);
+        ClanServer.Delete(deleted);
+        ClanServer.Approve(joined, ClanServer.Received(joined)[0].reqId, true);
+        ClanServer.Leave(me);
+
+        c = Open(me);
+        Tap(c.btnShowListSentAskJoinClan);
+        Assert.Equal("Your Clan join fees of 15000 Gold are refunded!", Message);
+        Assert.Equal(15000, Gold);
+        Assert.Empty(ClanServer.Sent(me));
+    }
+
+    [Fact]
     public void C14_RewardButtonSignsInThenOpensMilestonesAndMonthlyReward()
     {
         string me = Fresh();
@@ -421,6 +442,11 @@ public class ClanTests
         Tap(c.btnLeaderBoard);
         Engine.Frame();
         Func<string, ShowMemberInfor> row = id => c.popupTopMember.handleList.listMember.First(r => r.name.text == "M" + id);
+        Tap(row(out1).kich);
+        Button no = ABIPlugins.SingletonPopup<DialogConfirm>.Instance.btnNo;
+        Assert.True(no.gameObject.activeInHierarchy);
+        Tap(no);
+        Assert.Equal(ClanServer.Member(leader, "").clanId, ClanServer.Member(out1, "").clanId);
         Tap(row(out1).kich);
         Assert.Equal("Are you sure want to expel this member?", Message);
         Yes();

@@ -20,12 +20,11 @@ public class EventTests
         GameManager.levelScene = 0;
     }
 
-    // The screen's Start sends the score; opened again, it shows the server's answer.
+    // The score is sent before the screen opens, so it shows the server's answer at once.
     static Manager Open(int level, int coins)
     {
         if (level > 0) PlayerPrefs.SetInt("Level" + GAMESTATE.nameEvent, level);
         PlayerPrefs.SetInt("coin" + GAMESTATE.nameEvent, coins);
-        Scenes.Build("Manager");
         return (Manager)Scenes.Build("Manager");
     }
 

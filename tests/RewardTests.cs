@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using UnityEngine;
 using Xunit;
 
@@ -53,6 +54,22 @@ public class RewardTests
     }
 
     [Fact]
+    public void AwardAddsToTheBoostersSavedBeforeTheRun()
+    {
+        // ItemManager reads the saved boosters when first used, so a new run of the start shows it.
+        var start = new ProcessStartInfo("dotnet", "\"" + typeof(Scenes).Assembly.Location + "\" ManagerGift") { RedirectStandardInput = true, RedirectStandardOutput = true };
+        using (Process run = Process.Start(start))
+        {
+            run.StandardInput.Write("pref NumLife 5\nset GAMESTATE.award {\"Set1\":\"{\\\"Heart\\\":2}\",\"Set2\":\"{}\",\"Set3\":\"{}\"}\n"
+                + "call HandleAward OK_Start\nload ManagerGift\ncall PlayerPrefs GetInt NumLife\n");
+            run.StandardInput.Close();
+            string output = run.StandardOutput.ReadToEnd();
+            run.WaitForExit();
+            Assert.EndsWith("= 7", output.Trim());
+        }
+    }
+
+    [Fact]
     public void ZeroFieldsListNothingAndNegativeOnesAreListed()
     {
         ManagerGift gift = Gift("{\"coin\":0,\"Heart\":0,\"Bomb\":-1,\"level\":2,\"Drone3\":1}");
@@ -97,7 +114,9 @@ public class RewardTests
         Assert.True(UIRewardAll.instance.gameObject.activeSelf);
         Assert.Equal("Gold x2,000", UIRewardAll.instance.txtReward.text);
         Assert.Equal(1, PlayerPrefs.GetInt(GAMESTATE.CLAIM_CHEST_BOSS + "4"));
+        Assert.False(screen.btnClaimReward.gameObject.activeInHierarchy);
         OnlyBossTypeManager.instance.ViewBoss(4);
+        Assert.True(screen.btnClaimReward.gameObject.activeInHierarchy);
         Assert.False(screen.btnClaimReward.interactable);
     }
 

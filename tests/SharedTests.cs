@@ -78,14 +78,16 @@ public class SharedTests
     }
 
     [Fact]
-    public void ConfirmShowsNoOnlyWithActionAndRunsActionAfterClosing()
+    public void ConfirmShowsNoOnlyForAQuestionAndRunsActionAfterClosing()
     {
         Scenes.Build("LeaderboardNew");
         DialogConfirm dialog = DialogConfirm.Instance;
+        dialog.Show("Done");
+        Assert.False(dialog.btnNo.gameObject.activeSelf);
         bool openWhenRun = true;
         dialog.Show("Sure?", () => openWhenRun = dialog.gameObject.activeSelf);
         Assert.Equal("Sure?", dialog.txtMessage.text);
-        Assert.False(dialog.btnNo.gameObject.activeSelf);
+        Assert.True(dialog.btnNo.gameObject.activeSelf);
         dialog.btnYes.onClick.Invoke();
         Assert.False(openWhenRun);
 

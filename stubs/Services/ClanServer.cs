@@ -253,7 +253,7 @@ public static class ClanServer
     private static JoinClanReq Copy(RequestRecord r)
     {
         PlayerRecord p = players[r.userId];
-        ClanInfo clan = clans[r.clanId].info;
+        ClanInfo clan = Clan(r.clanId);
         return new JoinClanReq
         {
             reqId = r.reqId, userId = r.userId, name = p.name, cp = p.cp, fee = r.fee, clanName = clan.name,
@@ -273,7 +273,8 @@ public static class ClanServer
         return requests.Where(r => r.userId == userId).Select(Copy).ToList();
     }
 
-    // Accepting lets the player in and drops all their requests; rejecting keeps the request, Rejected.
+    // Accepting lets the player in, drops that request and rejects their other New ones; rejecting keeps the
+    // request, Rejected.
     public static void Approve(string userId, string reqId, bool accept)
     {
         int clanId = Leader(userId).clanId;
@@ -287,7 +288,14 @@ public static class ClanServer
         PlayerRecord p = players[r.userId];
         if (p.clanId != 0) throw new ClanServerRefusal("This player is already in a Clan");
         Join(p, clanId);
-        requests.RemoveAll(q => q.userId == p.id);
+        requests.Remove(r);
+        Reject(requests.Where(q => q.userId == p.id));
+    }
+
+    // New requests made moot are answered as rejected, so that the sender's sent list refunds their fees.
+    private static void Reject(IEnumerable<RequestRecord> moot)
+    {
+        foreach (RequestRecord q in moot.Where(q => q.status == ClanJoinReqStatus.New)) q.status = ClanJoinReqStatus.Rejected;
     }
 
     public static bool CancelSent(string userId, string reqId)
@@ -309,7 +317,7 @@ public static class ClanServer
         PlayerRecord p = Leader(userId);
         if (players.Values.Any(q => q.clanId == p.clanId && q != p))
             throw new ClanServerRefusal("You need to transfer the leadership of your clan before your leave");
-        requests.RemoveAll(r => r.clanId == p.clanId);
+        Reject(requests.Where(r => r.clanId == p.clanId));
         clans.Remove(p.clanId);
         Join(p, 0);
     }
