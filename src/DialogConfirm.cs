@@ -3,8 +3,8 @@ using ABIPlugins;
 using UnityEngine.UI;
 
 /// <summary>
-/// A message with Yes and, when it asks a question (a Yes or a No action is given), No. Each button closes the dialog first and then
-/// runs its action.
+/// A message with Yes and, when it asks a question (a Yes or a No action is given), No. Each button closes
+/// the dialog first and then runs its action.
 /// </summary>
 public class DialogConfirm : SingletonPopup<DialogConfirm>
 {
