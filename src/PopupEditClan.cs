@@ -176,7 +176,8 @@ public class PopupEditClan : PopupClan
 
         // The indexes are derived from the stored values on the assumption that the level is a
         // multiple of 10 and the fee a multiple of 10,000. Example: a fee of 30,000 gives index 3.
-        reqLevelValue = GAMESTATE.clanInfo.reqLevel / 10;
+        // A stored level above the player's list stands just past its end, so left steps to its top.
+        reqLevelValue = System.Math.Min(GAMESTATE.clanInfo.reqLevel / 10, reqLevel.Count);
         joinFeeValue = GAMESTATE.clanInfo.joinFee / 10000;
 
         ChangeAvatar(GAMESTATE.clanInfo.avatar);

@@ -20,20 +20,12 @@ public class PopupNotification : PopupClan
         txtNotification.text = notification;
 
         btnYes.gameObject.SetActive(true);
-        // A null argument leaves the previous action in place, so an action from an earlier Show
-        // can run again.
-        if (null != onYesAction)
-        {
-            actionYes = onYesAction;
-        }
+        // Each Show replaces both actions, so none from an earlier Show runs again.
+        actionYes = onYesAction;
 
-        // The No button is only switched on here and never switched off, so it stays visible from
-        // an earlier call.
-        if (null != onNoAction)
-        {
-            btnNo.gameObject.SetActive(true);
-            actionNo = onNoAction;
-        }
+        // The No button shows only with a No action.
+        btnNo.gameObject.SetActive(null != onNoAction);
+        actionNo = onNoAction;
 
         base.Show();
     }

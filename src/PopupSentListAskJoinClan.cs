@@ -55,13 +55,12 @@ public class PopupSentListAskJoinClan : PopupClan
             }
             else
             {
-                // The cancel result is ignored, and the refund amount is counted whether or not
-                // the call succeeds.
+                // The fee is counted for the refund only when the server confirms the cancel.
+                int fee = joinClanReqs[i].fee;
                 DungRequestBehaviour.mCancelSentJoin.Request(joinClanReqs[i].reqId, callback =>
                 {
-                    
+                    if (callback) cancleMoney += fee;
                 });
-                cancleMoney += joinClanReqs[i].fee;
             }
 
         }

@@ -72,13 +72,13 @@ public class ShowRequestJoinClan : MonoBehaviour
     }
 
 	/// <summary>
-	/// On a false result the wait popup is left open and the row stays visible.
+	/// The wait popup closes either way; on a false result the row stays visible.
 	/// </summary>
 	private  void callback(bool result)
 	{
+        SingletonPopup<UIWating>.Instance.Hide();
 		if (result)
 		{
-            SingletonPopup<UIWating>.Instance.Hide();
             gameObject.SetActive(false);
         }
 	}

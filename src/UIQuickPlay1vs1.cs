@@ -326,11 +326,11 @@ public class UIQuickPlay1vs1 : SingletonPopup<UIQuickPlay1vs1>
                                 cpRange = 4;
                                 roomFilters = RoomManager.CalcDevideCPRange(true, cpRange);
                                 // Unlike the gold path, this prompt is shown without hiding the
-                                // popup first, and the popup is not hidden after the player
-                                // accepts.
+                                // popup first; the popup hides once the player accepts.
                                 ShowRecommendCP(delegate {
                                     PvPGameConfig gameConfig = CreateGameConfig(2, crystal, BetType.Crystal, roomFilters);
                                     PvPGameFlowHandler.Instance.QuickPlay(gameConfig);
+                                    Hide();
                                 },(int)CrossAdsManager.Instance.Config.combatPowerPvPRanges[3]);
                             }
                             else{
@@ -373,7 +373,8 @@ public class UIQuickPlay1vs1 : SingletonPopup<UIQuickPlay1vs1>
     public void ShowGroup1Button()
     {
         // groupPositions must have at least as many entries as group1Buttons, or this throws.
-        // Buttons of the other group are never deactivated here.
+        // The other group's buttons are hidden first, as the groups share the same slots.
+        foreach(Transform button in group2Buttons) button.gameObject.SetActive(false);
         for(int i = 0; i < group1Buttons.Length; i++)
         {
             group1Buttons[i].position = groupPositions[i].position;
@@ -385,6 +386,7 @@ public class UIQuickPlay1vs1 : SingletonPopup<UIQuickPlay1vs1>
     public void ShowGroup2Button()
     {
         // Same length rule as group 1: groupPositions must cover every entry of group2Buttons.
+        foreach(Transform button in group1Buttons) button.gameObject.SetActive(false);
         for(int i = 0; i < group2Buttons.Length; i++)
         {
             group2Buttons[i].position = groupPositions[i].position;

@@ -27,8 +27,12 @@ public class UIQuickPlay1vs3 : SingletonPopup<UIQuickPlay1vs3>
 
 	public void Show()
 	{
-		// Listeners are added on every Show call and never removed here, so each further Show adds
-		// one more handler per button.
+		// Listeners are cleared before they are added, so each Show leaves one handler per button.
+		btnGold20000.onClick.RemoveAllListeners();
+		btnCrystal2.onClick.RemoveAllListeners();
+		btnCrystal7.onClick.RemoveAllListeners();
+		btnHelp.onClick.RemoveAllListeners();
+		btnHelpOK.onClick.RemoveAllListeners();
 		btnGold20000.onClick.AddListener(()=> { ClickGoldQuickPlay(20000, 10);} );
 		btnCrystal2.onClick.AddListener(()=> { ClickOnlineCrystal(2);} );
 		btnCrystal7.onClick.AddListener(()=> { ClickOnlineCrystal(7);} );
@@ -107,7 +111,6 @@ public class UIQuickPlay1vs3 : SingletonPopup<UIQuickPlay1vs3>
 						TSingleton<PvPGameFlowHandler>.Instance.QuickPlay(pvpConfig);
 
 						Singleton<AnalysticManager>.Instance.PlayMode(ModePlay.PvP4);
-						Singleton<AnalysticManager>.Instance.PlayModePVP4(cPRange);
 					}
 				});
 			});

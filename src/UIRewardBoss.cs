@@ -288,7 +288,7 @@ public class UIRewardBoss : MonoBehaviour {
         int type = OnlyBossTypeManager.instance.indexBossView;
         // The grant index is not the view index. Views 18 to 29 use the slot one lower, and view
         // 17 uses slot 29. For example, view 20 grants reward[19] and view 17 grants reward[29],
-        // which differs from what CheckRewardBoss displayed for those bosses.
+        // the slots OnlyBossTypeManager.ViewBoss had CheckRewardBoss display for those bosses.
         if (type>17 && type<30) {
             type = type - 1;
         }
@@ -357,8 +357,8 @@ public class UIRewardBoss : MonoBehaviour {
         if (type == 29) {
             type = 1000;
         }
-        // The claim flag uses the remapped index, not indexBossView. For views 18 to 29 it
-        // therefore marks the previous boss as claimed, and view 17 marks key 1000.
+        // The claim flag uses the remapped index, not indexBossView: the key that ViewBoss has
+        // CheckRewardBoss read for the view, so view 17 marks key 1000.
         PlayerPrefs.SetInt(GAMESTATE.CLAIM_CHEST_BOSS + type.ToString(), 1);
         objReward.SetActive(false);
     }

@@ -28,9 +28,9 @@ public class Manager : Singleton<Manager>
     [HideInInspector] public int Acoin;
     /// <summary>
     /// One (level reward, wave reward) pair per event level, read at index CurrentLevel-1, so it
-    /// must hold at least 20 entries for levels up to the cap of 20.
+    /// holds 20 entries for levels up to the cap of 20.
     /// </summary>
-    [HideInInspector] public Vector2[] ListAward = new Vector2[15];
+    [HideInInspector] public Vector2[] ListAward = new Vector2[20];
     [SerializeField] private GameStatus gamestatus;
 
     public GameObject Main;

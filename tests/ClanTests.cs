@@ -501,11 +501,18 @@ public class ClanTests
 
         bool yes = false;
         c.popupNotification.gameObject.SetActive(true);
-        c.popupNotification.Show("Notice", () => yes = true);
+        c.popupNotification.Show("Notice", () => yes = true, () => { });
         Assert.Equal("Notice", c.popupNotification.txtNotification.text);
         Tap(c.popupNotification.btnYes);
         Assert.True(yes);
         Assert.False(c.popupNotification.gameObject.activeSelf);
+        // A later notice without actions shows no No and runs no earlier action.
+        yes = false;
+        c.popupNotification.gameObject.SetActive(true);
+        c.popupNotification.Show("Later");
+        Assert.False(c.popupNotification.btnNo.gameObject.activeSelf);
+        Tap(c.popupNotification.btnYes);
+        Assert.False(yes);
 
         ChatPanelManager.Instance.isShowed = true;
         c.BackAction();
@@ -549,6 +556,14 @@ public class ClanTests
         Tap(d.leftBtnCrystal);
         Assert.Equal(new[] { "100,000", "0", "10" }, new[] { d.valueDonateGold.text, d.valueDonateCrystal.text, d.valueClanGold.text });
         Assert.Equal(new[] { true, false, false, true }, new[] { d.leftBtnGold, d.rightBtnGold, d.leftBtnCrystal, d.rightBtnCrystal }.Select(b => b.gameObject.activeSelf));
+
+        // A stored level above the leader's own list steps left to the list's top.
+        PlayerPrefs.SetInt("Level", 20);
+        GAMESTATE.clanInfo.reqLevel = 40;
+        e.gameObject.SetActive(false);
+        e.gameObject.SetActive(true);
+        Tap(e.btnTraiLevel);
+        Assert.Equal("10", e.requirelevel.text);
     }
 
     [Fact]

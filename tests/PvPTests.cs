@@ -70,8 +70,14 @@ public class PvPTests
     public void P3_QuickPlay1vs3_GoldStakeStartsAMatch()
     {
         var ui = Open1vs3(9, 20000, 70000);
-        ui.btnGold20000.onClick.Invoke();
+        ui.Show();
+        var output = new StringWriter();
+        var console = Console.Out;
+        Console.SetOut(output);
+        try { ui.btnGold20000.onClick.Invoke(); } finally { Console.SetOut(console); }
 
+        // Opened twice, the popup still asks for one match.
+        Assert.Single(output.ToString().Split('\n'), line => line.StartsWith("[pvp] quick play"));
         var m = Server.lastMatch;
         Assert.Equal((4, 20000, BetType.Gold, ""), (m.maxPlayer, m.bet, m.betType, m.password));
         Assert.Equal(RoomManager.CalcDevideCPRange(false, 3), m.roomFilters);
