@@ -763,13 +763,13 @@ public class ClanHomeManager : Singleton<ClanHomeManager>
 
     private void RequestCreatClanNew(bool result)
     {
+        ABIPlugins.SingletonPopup<UIWating>.Instance.Hide();
         if (result)
         {
             // BackAction closes the topmost popup (create or edit) before the clan data is
             // reloaded.
             BackAction();
             Singleton<AnalysticManager>.Instance.CreateClan();
-            ABIPlugins.SingletonPopup<UIWating>.Instance.Hide();
             ReloadScene();
         }
     }
@@ -848,9 +848,9 @@ public class ClanHomeManager : Singleton<ClanHomeManager>
 
     private void RequestLeaveClan(bool result)
     {
+        ABIPlugins.SingletonPopup<UIWating>.Instance.Hide();
         if (result)
         {
-            ABIPlugins.SingletonPopup<UIWating>.Instance.Hide();
             ReloadScene();
             Singleton<AnalysticManager>.Instance.LeaveClan();
         }
@@ -894,6 +894,10 @@ public class ClanHomeManager : Singleton<ClanHomeManager>
         {
             ABIPlugins.SingletonPopup<UIWating>.Instance.Hide("Succesfully Sent");
         }
+        else
+        {
+            ABIPlugins.SingletonPopup<UIWating>.Instance.Hide();
+        }
     }
 
     private void RequestJoindClan(string result)
@@ -918,6 +922,10 @@ public class ClanHomeManager : Singleton<ClanHomeManager>
             Debug.Log(GAMESTATE.clanInfo.clanPoint);
             UpdateClanPoint();
             DungRequestBehaviour.mCheckDonateClan.Request(RequestCheckDonateClan, RequestCreatClan);
+        }
+        else
+        {
+            ABIPlugins.SingletonPopup<UIWating>.Instance.Hide();
         }
     }
 
