@@ -46,6 +46,16 @@ public class PvPTests
         return ui;
     }
 
+    // What the stand-ins print while the action runs.
+    static string Printed(Action action)
+    {
+        var output = new StringWriter();
+        var console = Console.Out;
+        Console.SetOut(output);
+        try { action(); } finally { Console.SetOut(console); }
+        return output.ToString();
+    }
+
     static void AssertPvPSceneLoads()
     {
         Engine.Frame();
@@ -71,13 +81,10 @@ public class PvPTests
     {
         var ui = Open1vs3(9, 20000, 70000);
         ui.Show();
-        var output = new StringWriter();
-        var console = Console.Out;
-        Console.SetOut(output);
-        try { ui.btnGold20000.onClick.Invoke(); } finally { Console.SetOut(console); }
+        string printed = Printed(ui.btnGold20000.onClick.Invoke);
 
         // Opened twice, the popup still asks for one match.
-        Assert.Single(output.ToString().Split('\n'), line => line.StartsWith("[pvp] quick play"));
+        Assert.Single(printed.Split('\n'), line => line.StartsWith("[pvp] quick play"));
         var m = Server.lastMatch;
         Assert.Equal((4, 20000, BetType.Gold, ""), (m.maxPlayer, m.bet, m.betType, m.password));
         Assert.Equal(RoomManager.CalcDevideCPRange(false, 3), m.roomFilters);
@@ -200,22 +207,12 @@ public class PvPTests
         balance.msg = "Matchmaking is closed";
         balance.actionLink = link;
 
-        var output = new StringWriter();
-        var console = Console.Out;
-        Console.SetOut(output);
-        try
-        {
-            stake.onClick.Invoke();
-            Assert.Equal("Matchmaking is closed", Dialog.txtMessage.text);
-            Assert.DoesNotContain("[open]", output.ToString());
-            Dialog.btnYes.onClick.Invoke();
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
+        string tapped = Printed(stake.onClick.Invoke);
+        Assert.Equal("Matchmaking is closed", Dialog.txtMessage.text);
+        Assert.DoesNotContain("[open]", tapped);
+        string confirmed = Printed(Dialog.btnYes.onClick.Invoke);
         Assert.Null(Server.lastMatch);
-        Assert.Equal(link != "", output.ToString().Contains("[open] " + link));
+        Assert.Equal(link != "", confirmed.Contains("[open] " + link));
     }
 
     // Range r needs threshold r-1 of combatPowerPvPRanges {0, 30000, 70000, 120000, 200000}.
